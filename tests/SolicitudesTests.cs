@@ -92,6 +92,22 @@ namespace Tests
         }
 
         [Fact]
+        public void Resultados_DevuelveElPdfDeLaSolicitudDelFolio()
+        {
+            var portal = PortalConSolicitudes();
+            portal.Entrar("M", "M1", "m");
+            var folio = Listado(portal).Ordenes.Single(x => x.idSolicitud == "S7").folio;
+
+            portal.Controlador<SiteController>().Resultados(folio);
+
+            var respuesta = (RespuestaFalsa)portal.Contexto.Response;
+            var pdf = System.Text.Encoding.ASCII.GetString(respuesta.Cuerpo.ToArray());
+            Assert.Equal("application/pdf", respuesta.ContentType);
+            Assert.StartsWith("%PDF-", pdf);
+            Assert.Contains("Formula: {Solicitud.id_solicitud} = 'S7'", pdf);
+        }
+
+        [Fact]
         public void UrlEncryptionHelper_DevuelveElOriginalYRechazaLlavesAlteradas()
         {
             var llave = UrlEncryptionHelper.Encrypt("S29");
