@@ -58,6 +58,11 @@ namespace Tests
 
             Assert.Equal("/Index?Tipo=P", Destino(portal.Entrar("X", "M1", "m")));
             Assert.Equal("Home/Index?Tipo=", Destino(portal.Controlador<SiteController>().Index()));
+
+            var home = portal.Controlador<HomeController>("Tipo=M&idUser=M1&password=m");
+            portal.Contexto.PeticionFalsa.Metodo = "GET";
+            Assert.False(new ControllerActionInvoker().InvokeAction(home.ControllerContext, "Login"));
+            Assert.Null(portal.Contexto.Session["User"]);
         }
     }
 }

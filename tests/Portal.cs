@@ -84,6 +84,8 @@ namespace Tests
     {
         public NameValueCollection Query = new NameValueCollection();
         public override NameValueCollection QueryString => Query;
+        public string Metodo = "POST";
+        public override string HttpMethod => Metodo;
     }
 
     public class SesionFalsa : HttpSessionStateBase

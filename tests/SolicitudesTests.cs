@@ -89,6 +89,13 @@ namespace Tests
             Assert.Equal("orden.pdf", archivo.FileDownloadName);
 
             Assert.IsType<ContentResult>(site.Documento(UrlEncryptionHelper.Encrypt("8")));
+
+            portal.Entrar("C", "C1", "c");
+            Assert.Empty((IEnumerable<object>)portal.Controlador<SiteController>().ListadoDocumentos("S29").Data);
+            Assert.IsType<ContentResult>(portal.Controlador<SiteController>().Documento((string)Portal.Valor(documento, "key")));
+
+            portal.Controlador<SiteController>().Logout();
+            Assert.IsType<RedirectToRouteResult>(portal.Controlador<SiteController>().Documento((string)Portal.Valor(documento, "key")));
         }
 
         [Fact]
@@ -98,7 +105,7 @@ namespace Tests
             portal.Entrar("M", "M1", "m");
             var folio = Listado(portal).Ordenes.Single(x => x.idSolicitud == "S7").folio;
 
-            portal.Controlador<SiteController>().Resultados(folio);
+            Assert.IsType<EmptyResult>(portal.Controlador<SiteController>().Resultados(folio));
 
             var respuesta = (RespuestaFalsa)portal.Contexto.Response;
             var pdf = System.Text.Encoding.ASCII.GetString(respuesta.Cuerpo.ToArray());

@@ -13,6 +13,7 @@ namespace WebAppDortabexPrivados.Controllers
             return View();
         }
 
+        [HttpPost]
         public ActionResult Login(string idUser, string password)
         {
             var type = Request.QueryString["Tipo"]?.ToString();

@@ -184,7 +184,7 @@ namespace WebAppDortabexPrivados.Controllers
 
             }
 
-            return View();
+            return new EmptyResult();
         }
 
         [HttpPost]
@@ -196,7 +196,7 @@ namespace WebAppDortabexPrivados.Controllers
                 return Json(null);
             }
 
-            var lista = EF.SolicitudADO.GetListadoDocumentos(solicitud).Select(it =>
+            var lista = EF.SolicitudADO.GetListadoDocumentos(user, solicitud).Select(it =>
             new { key = Classes.UrlEncryptionHelper.Encrypt(it.id_estudio_documento.ToString()), nombre = it.nombre }
             );
 
@@ -206,10 +206,16 @@ namespace WebAppDortabexPrivados.Controllers
         [HttpGet]
         public ActionResult Documento(string clave)
         {
+            var user = Session["User"] as User;
+            if (user == null)
+            {
+                return RedirectToAction("Index", "Home");
+            }
+
             try
             {
                 int.TryParse(Classes.UrlEncryptionHelper.Decrypt(clave), out int id);
-                EF.EstudioDocumento documento = EF.SolicitudADO.GetDocumento(id);
+                EF.EstudioDocumento documento = EF.SolicitudADO.GetDocumento(user, id);
 
                 return File(documento?.archivo, "application/octet-stream", documento?.nombre);
             }

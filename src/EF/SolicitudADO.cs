@@ -114,21 +114,30 @@ namespace WebAppDortabexPrivados.EF
             }
         }
 
-        public static List<EstudioDocumento> GetListadoDocumentos(string solicitud)
+        public static List<EstudioDocumento> GetListadoDocumentos(User user, string solicitud)
         {
             using (var db = new DbDortabex())
             {
-                return db.EstudioDocumento.Where(it => it.fk_solicitud == solicitud).ToList();
+                return DocumentosDelUsuario(db, user).Where(it => it.fk_solicitud == solicitud).ToList();
             }
         }
 
-        public static EstudioDocumento GetDocumento(int id)
+        public static EstudioDocumento GetDocumento(User user, int id)
         {
             using (var db = new DbDortabex())
             {
-                return db.EstudioDocumento.Where(it => it.id_estudio_documento == id)
+                return DocumentosDelUsuario(db, user).Where(it => it.id_estudio_documento == id)
                     .FirstOrDefault();
             }
+        }
+
+        // Los documentos de las solicitudes del usuario, con el mismo criterio que GetListadoOrdenes.
+        private static IQueryable<EstudioDocumento> DocumentosDelUsuario(DbDortabex db, User user)
+        {
+            var solicitudes = user.type == "C" ? db.Solicitud.Where(x => x.fk_cliente == user.idUser)
+                            : user.type == "M" ? db.Solicitud.Where(x => x.fk_medico == user.idUser)
+                            : db.Solicitud.Where(x => x.Paciente.codigo_paciente == user.idUser);
+            return solicitudes.SelectMany(x => x.EstudioDocumento);
         }
     }
 }
