@@ -13,8 +13,7 @@ namespace WebAppDortabexPrivados.EF
         {
             using (var db = new DbDortabex())
             {
-                var expediente = filtro.expediente;
-                var idPaciente = db.Paciente.Where(x => x.codigo_paciente == expediente).Select(x => x.id_paciente).FirstOrDefault();
+                var idPaciente = db.Paciente.Where(x => x.codigo_paciente == filtro.expediente).Select(x => x.id_paciente).FirstOrDefault();
                 if (idPaciente == 0)
                 {
                     return new List<ListadoResultados>();
@@ -46,7 +45,7 @@ namespace WebAppDortabexPrivados.EF
                         nombre_estudio = x.Estudio.descripcion,
                         id_prueba = x.Parametro.codigo_parametro,
                         nombre_prueba = x.Parametro.descripcion,
-                        resultados = (x.resultado ?? "").Trim() != "" ? (x.resultado ?? "").Trim() : (x.resultado_texto).Trim(),
+                        resultados = (x.resultado ?? "").Trim() != "" ? (x.resultado ?? "").Trim() : x.resultado_texto.Trim(),
                         fecha = x.fecha_validacion,
                     })
                     .ToList();
