@@ -16,7 +16,7 @@ namespace WebAppDortabexPrivados.Controllers
         [HttpPost]
         public ActionResult Login(string idUser, string password)
         {
-            var type = Request.QueryString["Tipo"]?.ToString();
+            var type = Request.QueryString["Tipo"];
 
             if (type != "C" && type != "M" && type != "P")
             {

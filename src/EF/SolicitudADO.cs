@@ -73,8 +73,8 @@ namespace WebAppDortabexPrivados.EF
                 }
 
                 int totalRegistros = query.Count();
-                int totalPaginas = Convert.ToInt32(totalRegistros / 25);
-                totalPaginas = Convert.ToInt32(totalRegistros % 25) > 0 ? totalPaginas + 1 : totalPaginas;
+                int totalPaginas = totalRegistros / 25;
+                totalPaginas = totalRegistros % 25 > 0 ? totalPaginas + 1 : totalPaginas;
 
                 if (filtroSolicitudes.pagina >= totalPaginas)
                 {
@@ -110,7 +110,7 @@ namespace WebAppDortabexPrivados.EF
                     }).ToList();
                 }
 
-                return listado != null ? listado : new ListadoOrden();
+                return listado;
             }
         }
 
