@@ -30,18 +30,7 @@ namespace WebAppDortabexPrivados.EF
                     query = query.Where(x => x.SolicitudEstudios.Any(y => y.validado == true));
                 }
 
-                if (user.type == "C")
-                {
-                    query = query.Where(x => x.fk_cliente == user.idUser);
-                }
-                else if (user.type == "M")
-                {
-                    query = query.Where(x => x.fk_medico == user.idUser);
-                }
-                else
-                {
-                    query = query.Where(x => x.Paciente.codigo_paciente == user.idUser);
-                }
+                query = SolicitudesDelUsuario(query, user);
 
 
                 if (user.type != "P")
@@ -118,7 +107,7 @@ namespace WebAppDortabexPrivados.EF
         {
             using (var db = new DbDortabex())
             {
-                return DocumentosDelUsuario(db, user).Where(it => it.fk_solicitud == solicitud).ToList();
+                return SolicitudesDelUsuario(db.Solicitud, user).SelectMany(x => x.EstudioDocumento).Where(it => it.fk_solicitud == solicitud).ToList();
             }
         }
 
@@ -126,18 +115,27 @@ namespace WebAppDortabexPrivados.EF
         {
             using (var db = new DbDortabex())
             {
-                return DocumentosDelUsuario(db, user).Where(it => it.id_estudio_documento == id)
+                return SolicitudesDelUsuario(db.Solicitud, user).SelectMany(x => x.EstudioDocumento).Where(it => it.id_estudio_documento == id)
                     .FirstOrDefault();
             }
         }
 
-        // Los documentos de las solicitudes del usuario, con el mismo criterio que GetListadoOrdenes.
-        private static IQueryable<EstudioDocumento> DocumentosDelUsuario(DbDortabex db, User user)
+        // Las solicitudes que el usuario puede ver: del cliente, del médico o del paciente.
+        private static IQueryable<Solicitud> SolicitudesDelUsuario(IQueryable<Solicitud> query, User user)
         {
-            var solicitudes = user.type == "C" ? db.Solicitud.Where(x => x.fk_cliente == user.idUser)
-                            : user.type == "M" ? db.Solicitud.Where(x => x.fk_medico == user.idUser)
-                            : db.Solicitud.Where(x => x.Paciente.codigo_paciente == user.idUser);
-            return solicitudes.SelectMany(x => x.EstudioDocumento);
+            if (user.type == "C")
+            {
+                query = query.Where(x => x.fk_cliente == user.idUser);
+            }
+            else if (user.type == "M")
+            {
+                query = query.Where(x => x.fk_medico == user.idUser);
+            }
+            else
+            {
+                query = query.Where(x => x.Paciente.codigo_paciente == user.idUser);
+            }
+            return query;
         }
     }
 }
